@@ -165,7 +165,7 @@ public class CameraAutoMovement : MonoBehaviour
                   }
                   
                 }
-                else if(transform.position.y > maxPosition.y && rightMovementCompleted == false)
+                else if(transform.position.y > maxPosition.y && upMovementCompleted == false)
                 {
 
                   upMovementCompleted = true;

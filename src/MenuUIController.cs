@@ -73,7 +73,7 @@ public class MenuUIController : MonoBehaviour
 
                 // The level select canvas resets to its first page on each visit, and the arrows
                 // are set to match page 0.
-                SetEnableDisableBallSelectionPanels(0);
+                SetEnableDisableLevelSelectPanels(0);
                 SetEnableDisableLevelArrowButtons(0);
                 
                 levelSelectCanvas.SetActive(true);
@@ -88,7 +88,7 @@ public class MenuUIController : MonoBehaviour
 
                 // The shop also resets to its first page. Its arrow state has to be set before the
                 // canvas is activated.
-                SetEnableDisableLevelSelectPanels(0);
+                SetEnableDisableBallSelectionPanels(0);
                 SetEnableDisableArrowButtons(0);
 
                 projectileSelectCanvas.SetActive(true);
