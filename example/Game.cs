@@ -110,8 +110,21 @@ public static class Game
 
     /// <summary>
     /// Prints what the screen shows: the scene, the visible texts, the buttons, the visible
-    /// images and the sprites in the camera's view with their screen positions.
+    /// images, and the sprites, lines and particle effects in the camera's view with their screen
+    /// positions.
     /// </summary>
+    static bool OnScreen(Camera camera, Vector3 world)
+    {
+        Vector3 at = camera.WorldToScreenPoint(world);
+        return at.x >= 0f && at.x <= Screen.width && at.y >= 0f && at.y <= Screen.height;
+    }
+
+    static string Pixel(Camera camera, Vector3 world)
+    {
+        Vector3 at = camera.WorldToScreenPoint(world);
+        return $"{at.x:F0}, {at.y:F0}";
+    }
+
     static void Show()
     {
         Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
@@ -133,13 +146,22 @@ public static class Game
             }
         }
         Camera camera = Camera.main;
-        foreach (SpriteRenderer renderer in Object.FindObjectsOfType(typeof(SpriteRenderer)).Cast<SpriteRenderer>().Where(r => r.enabled && camera != null))
+        if (camera == null)
         {
-            Vector3 at = camera.WorldToScreenPoint(renderer.transform.position);
-            if (at.x >= 0f && at.x <= Screen.width && at.y >= 0f && at.y <= Screen.height)
-            {
-                Console.WriteLine($"sprite {renderer.gameObject.name} {renderer.sprite?.name} at {at.x:F0}, {at.y:F0}");
-            }
+            return;
+        }
+        foreach (SpriteRenderer renderer in Object.FindObjectsOfType(typeof(SpriteRenderer)).Cast<SpriteRenderer>().Where(r => r.enabled && OnScreen(camera, r.transform.position)))
+        {
+            Console.WriteLine($"sprite {renderer.gameObject.name} {renderer.sprite?.name} at {Pixel(camera, renderer.transform.position)}");
+        }
+        foreach (LineRenderer line in Object.FindObjectsOfType(typeof(LineRenderer)).Cast<LineRenderer>().Where(l => l.enabled && OnScreen(camera, l.transform.position)))
+        {
+            Console.WriteLine($"line {line.gameObject.name} from {Pixel(camera, line.GetPosition(0))} to {Pixel(camera, line.GetPosition(1))}");
+        }
+        foreach (ParticleSystem effect in Object.FindObjectsOfType(typeof(ParticleSystem)).Cast<ParticleSystem>().Where(e => (e.isPlaying || e.particleCount > 0) && OnScreen(camera, e.transform.position)))
+        {
+            string emitted = effect.particleCount > 0 ? $" ({effect.particleCount} emitted)" : string.Empty;
+            Console.WriteLine($"effect {effect.gameObject.name}{emitted} at {Pixel(camera, effect.transform.position)}");
         }
     }
 }

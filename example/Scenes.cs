@@ -212,6 +212,7 @@ public static class Scenes
         wellGravity.layersToPull = 1 << BallLayer | 1 << RockLayer;
 
         ParticleSystem bulletBurst = Make("BulletBurst").AddComponent<ParticleSystem>();
+        bulletBurst.Stop();
         GameObject turret = Make("Turret", x: 16f, y: -4.5f);
         Look(turret, "turret");
         Shooter shooter = turret.AddComponent<Shooter>();

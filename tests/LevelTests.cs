@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -47,6 +48,17 @@ public class LevelTests : PlayTest
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(2, Manager.currentLevel);
         Assert.Contains("\"levelsUnlocked\":[false,true,true,true,false", File.ReadAllText(SaveFile));
+    }
+
+    [Fact]
+    public void Loading_a_locked_level_unlocks_and_saves_it_first()
+    {
+        Do("tap Play");
+        Menu.LoadLockedLevelNumber(5);
+        Do("wait 0.0167");
+
+        Assert.Equal(5, SceneManager.GetActiveScene().buildIndex);
+        Assert.Contains("\"levelsUnlocked\":[false,true,false,false,false,true,false", File.ReadAllText(SaveFile));
     }
 
     [Fact]
@@ -108,7 +120,7 @@ public class LevelTests : PlayTest
     }
 
     [Fact]
-    public void A_ball_held_in_the_goal_completes_the_level_with_its_stars()
+    public void Coins_count_once_and_vanish_and_the_ball_held_in_the_goal_completes_the_level_with_its_stars()
     {
         EnterLevel1();
         Shoot(Lob);
@@ -116,6 +128,8 @@ public class LevelTests : PlayTest
 
         string shown = Output("show");
         Assert.Contains("text Coins: 12", shown);
+        Assert.DoesNotContain("sprite PinkCoin", shown);
+        Assert.Equal(3, Regex.Matches(shown, "effect PickupEffect").Count);
         Assert.Contains("image Stars: stars3", shown);
         Assert.Contains("button Continue: can tap", shown);
         Assert.Equal(0f, Time.timeScale);
@@ -124,6 +138,20 @@ public class LevelTests : PlayTest
         Assert.True(Manager.levelsUnlocked[2] && Manager.levelsUnlocked[3]);
         Assert.False(Manager.levelsUnlocked[4]);
         Assert.Contains("\"starsOfEachLevel\":[0,3,", File.ReadAllText(SaveFile));
+    }
+
+    [Fact]
+    public void The_goal_completes_the_level_only_within_0_3_of_its_centre()
+    {
+        EnterLevel1(false);
+        Vector3 goal = Named("Goal").transform.position;
+        Ball.transform.position = goal + new Vector3(0.35f, 0f, 0f);
+        Do("wait 0.1");
+        Assert.Null(Named("LevelCompletedPanel"));
+
+        Ball.transform.position = goal + new Vector3(0.25f, 0f, 0f);
+        Do("wait 0.1");
+        Assert.NotNull(Named("LevelCompletedPanel"));
     }
 
     [Theory]

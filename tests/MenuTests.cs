@@ -119,9 +119,12 @@ public class MenuTests : PlayTest
     }
 
     [Fact]
-    public void The_shop_opens_again_on_its_first_page()
+    public void The_level_select_and_the_shop_open_again_on_their_first_pages()
     {
-        Do("tap Shop", "tap BallsRight", "tap BallsRight", "tap Back", "tap Shop");
+        Do("tap Play", "tap LevelsRight", "tap Back", "tap Play");
+        Assert.Equal(new[] { 0 }, Enumerable.Range(0, 4).Where(i => Menu.AllLevelSelectPanels[i].activeSelf));
+
+        Do("tap Back", "tap Shop", "tap BallsRight", "tap BallsRight", "tap Back", "tap Shop");
         Assert.Equal(new[] { 0 }, Enumerable.Range(0, 3).Where(i => Menu.AllBallSelectPanels[i].activeSelf));
 
         Do("tap BallsRight");

@@ -58,9 +58,9 @@ public class ObjectTests : PlayTest
     public void Spawners_make_copies_at_random_x_forever_a_fixed_number_or_forever_in_place()
     {
         Dictionary<GameObject, float> rocks = new Dictionary<GameObject, float>();
-        for (int frame = 0; frame < 20 * 60; frame++)
+        for (int step = 0; step < 60; step++)
         {
-            Do("wait 0.0167");
+            Do("wait 0.5");
             foreach (Transform rock in Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.gameObject.name == "Rock(Clone)"))
             {
                 rocks.TryAdd(rock.gameObject, rock.position.x);
@@ -69,8 +69,8 @@ public class ObjectTests : PlayTest
 
         Assert.Equal(2, rocks.Values.Count(x => x == 22f));
         Assert.True(rocks.Values.Count(x => x == 24f) >= 4);
-        Assert.True(rocks.Values.Count(x => x != 22f && x != 24f && x >= 20f && x <= 26f) >= 5);
-        Assert.True(rocks.Keys.Count(rock => rock == null) >= 10);
+        Assert.True(rocks.Values.Where(x => x != 22f && x != 24f && x >= 20f && x <= 26f).Distinct().Count() >= 5);
+        Assert.True(rocks.Keys.Count(rock => rock == null) >= 11);
     }
 
     [Fact]

@@ -251,7 +251,7 @@ namespace UnityEngine
         Transform parentTransform;
 
         public Vector3 localPosition;
-        public Quaternion localRotation = Quaternion.identity;
+        internal Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = new Vector3(1f, 1f, 1f);
 
         public Vector3 position

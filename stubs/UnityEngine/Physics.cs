@@ -34,7 +34,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
         internal Rigidbody2D attachedRigidbody
         {
@@ -52,7 +51,7 @@ namespace UnityEngine
             }
         }
 
-        internal Vector2 Center => transform.position + new Vector3(offset.x * transform.lossyScale.x, offset.y * transform.lossyScale.y);
+        internal Vector2 Center => transform.position;
         internal float Scale => Math.Max(Math.Abs(transform.lossyScale.x), Math.Abs(transform.lossyScale.y));
 
         /// <summary>
@@ -148,7 +147,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject;
-        public Collider2D collider;
     }
 
     public struct RaycastHit2D
@@ -158,7 +156,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public static Vector2 gravity = new Vector2(0f, -9.81f);
+        static readonly Vector2 gravity = new Vector2(0f, -9.81f);
         static Dictionary<(Collider2D, Collider2D), bool> touching = new Dictionary<(Collider2D, Collider2D), bool>();
 
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
@@ -253,8 +251,8 @@ namespace UnityEngine
                 }
                 else
                 {
-                    Host.SendMessage(pair.Key.a.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = pair.Key.b.gameObject, collider = pair.Key.b });
-                    Host.SendMessage(pair.Key.b.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = pair.Key.a.gameObject, collider = pair.Key.a });
+                    Host.SendMessage(pair.Key.a.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = pair.Key.b.gameObject });
+                    Host.SendMessage(pair.Key.b.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = pair.Key.a.gameObject });
                 }
             }
             foreach (KeyValuePair<(Collider2D a, Collider2D b), bool> pair in before.Where(p => p.Value && !now.ContainsKey(p.Key)))
