@@ -128,8 +128,11 @@ public static class Scenes
         }
         Btn("Pause", canvas, () => menu.ShowPauseMenu(1));
         Btn("Resume", pausePanel, () => menu.ShowPauseMenu(2));
-        Btn("NextLevel", completedPanel, menu.LoadNextLevel);
-        Btn("Continue", completedPanel, () => Manager().CompletedLevel());
+        if (index < Levels)
+        {
+            Btn("NextLevel", completedPanel, menu.LoadNextLevel);
+            Btn("Continue", completedPanel, () => Manager().CompletedLevel());
+        }
         RepositionBallButton repositionScript = null;
         Button reposition = Btn("Reposition", canvas, () => repositionScript.GoToTheNextTry());
         repositionScript = reposition.gameObject.AddComponent<RepositionBallButton>();

@@ -236,6 +236,7 @@ public class GameManager : MonoBehaviour
 
     public void ShowRewardedAd()
     {
+        menuUIControllerScript = GameObject.FindGameObjectWithTag("UIController").GetComponent<MenuUIController>();
 
         // Does nothing when no rewarded ad is ready, so no coins are granted.
         if(UnityEngine.Advertisements.Advertisement.IsReady("rewardedVideo"))

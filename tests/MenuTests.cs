@@ -134,7 +134,7 @@ public class MenuTests : PlayTest
     [Fact]
     public void A_finished_rewarded_ad_gives_50_coins_and_shows_the_reward_for_5_seconds()
     {
-        Do("tap RewardedAd");
+        Do("tap Play", "tap Level1", "tap Pause", "tap Menu", "tap RewardedAd");
         Assert.Equal(50, Manager.GetTotalNumberOfCoins());
         Assert.Contains("image RewardCoin: coin", Output("show"));
         Assert.Contains("text RewardText: +50", Output("wait 4.8", "show"));
