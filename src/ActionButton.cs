@@ -25,9 +25,8 @@ public class ActionButton : MonoBehaviour
           }
           else
           {
-              // Color takes 0..1 components, so 255 values clamp to full intensity and this is
-              // pure green at full alpha.
-              buttonUpObject.GetComponent<SpriteRenderer>().color = new Color(0, 255, 23, 255);
+              // Color takes 0..1 components: pure green at full alpha.
+              buttonUpObject.GetComponent<SpriteRenderer>().color = new Color(0, 1, 0, 1);
               buttonPressed = false;
               GetComponent<BoxCollider2D>().enabled = false;
 

@@ -50,7 +50,7 @@ public class DestructableByLimits : MonoBehaviour
             {
 
                 // Looked up again on demand because the ball may be created after this Start runs.
-                if(projectileMainScript == null)
+                if(projectileMainScript == null && GameObject.FindGameObjectWithTag("Projectile") != null)
 
                 {
 
@@ -58,7 +58,10 @@ public class DestructableByLimits : MonoBehaviour
 
                 }
 
-                projectileMainScript.AddCoin();
+                if(projectileMainScript != null)
+                {
+                  projectileMainScript.AddCoin();
+                }
                 
 
             }

@@ -21,6 +21,7 @@ public class Gravity : MonoBehaviour
     Collider2D[] colliders;
 
     bool enableGravity = true;
+    float pullBeforeInversion;
     void Awake()
     {
         // Stored squared so the range test avoids a square root.
@@ -87,15 +88,20 @@ public class Gravity : MonoBehaviour
     {
 
      
-      // Any negative result is set to -100, a weak fixed push; inverting again gives +100, not the
-      // original pull.
+      // Any negative result is set to -100, a weak fixed push; inverting again gives back the
+      // pull it had.
       gravitationalPull *= -1.0f;
 
       if(gravitationalPull < 0)
 
       {
 
+        pullBeforeInversion = -gravitationalPull;
         gravitationalPull = -100f;
+      }
+      else if(pullBeforeInversion != 0)
+      {
+        gravitationalPull = pullBeforeInversion;
       }
 
 

@@ -147,10 +147,15 @@ public class ProjectileMainScript : MonoBehaviour
         if (other.tag == "RedPortal" || other.tag == "BluePortal")
         {
             // Only leaving the portal of the other colour, the exit, flips that portal's gravity
-            // and re-arms teleporting.
+            // and re-arms teleporting; leaving the entered one without teleporting re-arms it too.
             if (other.tag != enteredPortalGameObject.tag)
             {
                 other.GetComponent<Gravity>().InverteGravity();
+                hasLeftTheExitPortal = true;
+            }
+            else if (enteredPortalCollider)
+            {
+                enteredPortalCollider = false;
                 hasLeftTheExitPortal = true;
             }
         }

@@ -256,8 +256,9 @@ public class SlingShotCapable : MonoBehaviour
 
     void TouchDrag()
     {
-        // The drag always follows touch 0, whichever touch began on the ball.
-        Vector3 touchPosition = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+        // The drag always follows touch 0, whichever touch began on the ball, or the mouse when no
+        // touch is down.
+        Vector3 touchPosition = Camera.main.ScreenToWorldPoint(Input.touchCount > 0 ? (Vector3)Input.GetTouch(0).position : Input.mousePosition);
 
         Vector2 sLToProjectile = touchPosition - slingShotT.position;
         // Past the limit, the ball is put on the same direction at exactly strechLimit. A touch 3

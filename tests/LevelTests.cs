@@ -111,6 +111,11 @@ public class LevelTests : PlayTest
     public void Touching_the_aimer_beside_the_ball_drags_and_launches_it_too()
     {
         EnterLevel1();
+        Do("down 0 250 250", "up 0");
+        Ball.GetComponent<SlingShotCapable>().AimerClicked();
+        Do("wait 0.05");
+        Assert.Equal(Named("Main Camera").GetComponent<UnityEngine.Camera>().ScreenToWorldPoint(new Vector3(250f, 250f, 0f)).x, Ball.transform.position.x, 3);
+
         Do("down 0 319 390", "move 0 250 250");
         Assert.Equal(Named("Main Camera").GetComponent<UnityEngine.Camera>().ScreenToWorldPoint(new Vector3(250f, 250f, 0f)).x, Ball.transform.position.x, 3);
 
@@ -238,17 +243,23 @@ public class LevelTests : PlayTest
         Do("wait 0.5");
         Assert.Equal(-100f, Get<Gravity>("BluePortal").gravitationalPull);
         Assert.Equal(100f, Get<Gravity>("RedPortal").gravitationalPull);
+
+        Throw(9.5f, 2.45f, 8f, 0f);
+        Do("wait 0.3");
+        Throw(24.4f, 0.5f, 5f, 0f);
+        Do("wait 0.1");
+        Assert.True(Ball.transform.position.x < 12f);
     }
 
     [Fact]
-    public void Inverting_gravity_turns_any_pull_into_a_weak_push_and_back_into_a_weak_pull()
+    public void Inverting_gravity_turns_any_pull_into_a_weak_push_and_back_into_the_pull_it_had()
     {
         EnterLevel1(false);
         Gravity goal = Get<Gravity>("Goal");
         goal.InverteGravity();
         Assert.Equal(-100f, goal.gravitationalPull);
         goal.InverteGravity();
-        Assert.Equal(100f, goal.gravitationalPull);
+        Assert.Equal(5000f, goal.gravitationalPull);
     }
 
     [Fact]

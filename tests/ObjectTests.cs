@@ -115,7 +115,7 @@ public class ObjectTests : PlayTest
 
         GameObject top = Named("ButtonTop");
         Assert.True(top.transform.localPosition.y <= 0f);
-        Assert.Equal(new Color(0, 255, 23, 255), top.GetComponent<SpriteRenderer>().color);
+        Assert.Equal(new Color(0, 1, 0, 1), top.GetComponent<SpriteRenderer>().color);
         Assert.False(Get<BoxCollider2D>("ActionButton").enabled);
         Assert.False(Get<ObjectConstantRotation>("SOSG").enabled);
         Assert.True(Get<ObjectConstantRotation>("woodPlatform").enabled);
