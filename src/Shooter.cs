@@ -17,7 +17,7 @@ public class Shooter : MonoBehaviour
 
     bool startShooting = false;
 
-    bool flag = true;
+    bool readyToShoot = true;
 
     void Update()
     {
@@ -27,11 +27,11 @@ public class Shooter : MonoBehaviour
         }
         else
         {
-            if (flag)
+            if (readyToShoot)
             {
-                // The flag is cleared before starting Shoot and set back only after waitTime, so
-                // at most one shot is fired per interval.
-                flag = false;
+                // Cleared before starting Shoot and set back only after waitTime, so at most one
+                // shot is fired per interval.
+                readyToShoot = false;
                 StartCoroutine(Shoot(intervalTime));
             }
 
@@ -66,7 +66,7 @@ public class Shooter : MonoBehaviour
         }
 
         yield return new WaitForSeconds(waitTime);
-        flag = true;
+        readyToShoot = true;
     }
 
     IEnumerator WaitBeforeStartShooting()
