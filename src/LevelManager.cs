@@ -61,7 +61,7 @@ public class LevelManager : MonoBehaviour
     {
       int ballIndex = gameManagerScript.GetBallSelectedIndex();
       // The selected ball index must be valid for both balls and ballSprites.
-      GameObject ballInstantiated = Instantiate(balls[ballIndex], slingShot.transform.position, Quaternion.identity);
+      Instantiate(balls[ballIndex], slingShot.transform.position, Quaternion.identity);
       
 
 
@@ -171,11 +171,11 @@ public class LevelManager : MonoBehaviour
 
         int starsObtained;
 
-        int coinsPerStarVariable;
-        coinsPerStarVariable = gameManagerScript.numberOfCoinsPerLevel[gameManagerScript.currentLevel];
+        int numberOfCoinsOnLevel;
+        numberOfCoinsOnLevel = gameManagerScript.numberOfCoinsPerLevel[gameManagerScript.currentLevel];
         // Percentage of coins caught; example: 6 of 8 gives 75, which is three stars. A zero coin
         // count for the level divides by zero.
-        float percentageNumberOfCollectedCoins = 100.0f * nCoinsCaught/coinsPerStarVariable;
+        float percentageNumberOfCollectedCoins = 100.0f * nCoinsCaught/numberOfCoinsOnLevel;
 
         if (percentageNumberOfCollectedCoins < 25f)
         {
