@@ -106,8 +106,7 @@ public class SlingShotCapable : MonoBehaviour
                 // green channel 1 - distance turns the fill from yellow toward red, reaching red
                 // at a 1 unit pull.
                 forceMeter.transform.localScale = new Vector3(meterMaxXSize * distance, forceMeter.transform.localScale.y, forceMeter.transform.localScale.z);
-                Color color = new Color(1, 1 - distance, 0, 1);
-                meterSpriteRenderer.color = color;
+                meterSpriteRenderer.color = new Color(1, 1 - distance, 0, 1);
 
                 forceMeterEnvolucroSpriteRenderer.color = new Color(forceMeterEnvolucroSpriteRenderer.color.r, forceMeterEnvolucroSpriteRenderer.color.g, forceMeterEnvolucroSpriteRenderer.color.b, 1);
             }
@@ -147,8 +146,7 @@ public class SlingShotCapable : MonoBehaviour
 
                 // Idle meter has zero width and is half-transparent yellow.
                 forceMeter.transform.localScale = new Vector3(0, forceMeter.transform.localScale.y, forceMeter.transform.localScale.z);
-                Color color = new Color(1, 1, 0, 0.5f);
-                meterSpriteRenderer.color = color;
+                meterSpriteRenderer.color = new Color(1, 1, 0, 0.5f);
 
                 forceMeterEnvolucroSpriteRenderer.color = new Color(forceMeterEnvolucroSpriteRenderer.color.r, forceMeterEnvolucroSpriteRenderer.color.g, forceMeterEnvolucroSpriteRenderer.color.b, 0.5f);
 
@@ -260,12 +258,12 @@ public class SlingShotCapable : MonoBehaviour
         // touch is down.
         Vector3 touchPosition = Camera.main.ScreenToWorldPoint(Input.touchCount > 0 ? (Vector3)Input.GetTouch(0).position : Input.mousePosition);
 
-        Vector2 sLToProjectile = touchPosition - slingShotT.position;
+        Vector2 slingshotToProjectile = touchPosition - slingShotT.position;
         // Past the limit, the ball is put on the same direction at exactly strechLimit. A touch 3
         // units right with a limit of 2 lands 2 units right.
-        if (sLToProjectile.sqrMagnitude >= strechLimit2)
+        if (slingshotToProjectile.sqrMagnitude >= strechLimit2)
         {
-            mouseRay.direction = sLToProjectile;
+            mouseRay.direction = slingshotToProjectile;
             touchPosition = mouseRay.GetPoint(strechLimit);
         }
 
