@@ -131,16 +131,16 @@ public class CameraZoom : MonoBehaviour
 
           // Half the view width; example: size 5, aspect 16/9, maxX 16.46 limits center x to about
           // 7.57.
-          float matrixCorrectHorizontal = mainCamera.aspect * cameraHeight / 2f; 
-          transform.position = new Vector3(cameraMaxX - matrixCorrectHorizontal, transform.position.y, transform.position.z); 
+          float halfCameraLength = mainCamera.aspect * cameraHeight / 2f; 
+          transform.position = new Vector3(cameraMaxX - halfCameraLength, transform.position.y, transform.position.z); 
 
         }
 
         if (transform.position.x - cameraLength / 2f < cameraMinX)
         {
 
-          float matrixCorrectHorizontal = mainCamera.aspect * cameraHeight / 2f; 
-          transform.position = new Vector3(cameraMinX + matrixCorrectHorizontal, transform.position.y, transform.position.z); 
+          float halfCameraLength = mainCamera.aspect * cameraHeight / 2f; 
+          transform.position = new Vector3(cameraMinX + halfCameraLength, transform.position.y, transform.position.z); 
 
         }
 
@@ -148,16 +148,16 @@ public class CameraZoom : MonoBehaviour
         {
 
           // Equals orthographicSize, which is half the view height.
-          float matrixCorrectVertical = 2 * mainCamera.orthographicSize / 2f; 
-          transform.position = new Vector3(transform.position.x, cameraMaxY - matrixCorrectVertical, transform.position.z); 
+          float halfCameraHeight = 2 * mainCamera.orthographicSize / 2f; 
+          transform.position = new Vector3(transform.position.x, cameraMaxY - halfCameraHeight, transform.position.z); 
 
         } 
 
         if (transform.position.y - cameraHeight / 2f < cameraMinY)
         {
 
-          float matrixCorrectVertical = 2 * mainCamera.orthographicSize / 2f; 
-          transform.position = new Vector3(transform.position.x, cameraMinY + matrixCorrectVertical, transform.position.z);
+          float halfCameraHeight = 2 * mainCamera.orthographicSize / 2f; 
+          transform.position = new Vector3(transform.position.x, cameraMinY + halfCameraHeight, transform.position.z);
 
         } 
         
