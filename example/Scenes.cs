@@ -167,7 +167,7 @@ public static class Scenes
         Look(Make("MeterFilling", "MeterFilling", -8f, 4f), "meter");
 
         GameObject cameraObject = Make("Main Camera", "MainCamera");
-        cameraObject.transform.position = new Vector3(10f * (1920f / 1080f) / 2f - 8.95f, 10f / 2f - 5.05f, -10f);
+        cameraObject.transform.position = new Vector3(10f * ((float)Screen.width / Screen.height) / 2f - 8.95f, 10f / 2f - 5.05f, -10f);
         cameraObject.AddComponent<Camera>();
         cameraObject.AddComponent<CameraFollowBall>().rightCameraEdge = 27.5f;
         CameraZoom zoom = cameraObject.AddComponent<CameraZoom>();

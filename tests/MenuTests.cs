@@ -98,7 +98,7 @@ public class MenuTests : PlayTest
         Do("tap Ball1");
         Assert.Equal("ball1", Menu.menuBall.GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal("ball1", Get<Image>("SelectedBall").sprite.name);
-        Assert.Equal(new[] { 1 }, Enumerable.Range(0, 30).Where(i => Menu.ballTrailParticles[i].isPlaying));
+        Assert.Equal(new[] { 1 }, Enumerable.Range(0, Scenes.Balls).Where(i => Menu.ballTrailParticles[i].isPlaying));
         Assert.Contains("\"ballIndex\":1", File.ReadAllText(SaveFile));
 
         Do("tap BallsRight", "tap BallsRight");
@@ -182,6 +182,6 @@ public class MenuTests : PlayTest
         Save(0, 3);
 
         Assert.Equal("ball3", Named("MenuBall").GetComponent<SpriteRenderer>().sprite.name);
-        Assert.Equal(new[] { 3 }, Enumerable.Range(0, 30).Where(i => Get<ParticleSystem>("Trail" + i).isPlaying));
+        Assert.Equal(new[] { 3 }, Enumerable.Range(0, Scenes.Balls).Where(i => Get<ParticleSystem>("Trail" + i).isPlaying));
     }
 }
