@@ -108,11 +108,6 @@ public static class Game
         }
     }
 
-    /// <summary>
-    /// Prints what the screen shows: the scene, the visible texts, the buttons, the visible
-    /// images, and the sprites, lines and particle effects in the camera's view with their screen
-    /// positions.
-    /// </summary>
     static bool OnScreen(Camera camera, Vector3 world)
     {
         Vector3 at = camera.WorldToScreenPoint(world);
@@ -125,6 +120,11 @@ public static class Game
         return $"{at.x:F0}, {at.y:F0}";
     }
 
+    /// <summary>
+    /// Prints what the screen shows: the scene, the visible texts, the buttons, the visible
+    /// images, and the sprites, lines and particle effects in the camera's view with their screen
+    /// positions.
+    /// </summary>
     static void Show()
     {
         Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
