@@ -167,8 +167,8 @@ public static class Scenes
         Look(Make("MeterFilling", "MeterFilling", -8f, 4f), "meter");
 
         GameObject cameraObject = Make("Main Camera", "MainCamera");
-        cameraObject.transform.position = new Vector3(10f * ((float)Screen.width / Screen.height) / 2f - 8.95f, 10f / 2f - 5.05f, -10f);
-        cameraObject.AddComponent<Camera>();
+        Camera camera = cameraObject.AddComponent<Camera>();
+        cameraObject.transform.position = new Vector3(10f * camera.aspect / 2f - 8.95f, 10f / 2f - 5.05f, -10f);
         cameraObject.AddComponent<CameraFollowBall>().rightCameraEdge = 27.5f;
         CameraZoom zoom = cameraObject.AddComponent<CameraZoom>();
         zoom.cameraMaxX = 27.5f;
